@@ -274,12 +274,13 @@ public class gameplan : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs after reaching the finish. It waits two seconds, shows an ad, then returns to scene 0
-	/// through nextlevel.
+	/// Runs after reaching the finish. It waits eight seconds, past the walk and complete timers;
+	/// levelcomp freezes time, so the ad and the return to scene 0 through nextlevel come only once
+	/// time runs again.
 	/// </summary>
 	IEnumerator nextwait()
 	{
-		yield return new WaitForSeconds (2);
+		yield return new WaitForSeconds (8);
 		print ("level Complete wait");
 		AdsManager.showUnityAdmobHeyzapp();
 		print ("complete add");
