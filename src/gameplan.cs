@@ -524,7 +524,7 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >1 && starttime < 14 )
+			if(starttime >1 && starttime <= 15 )
 			{
     				PlayerPrefs.SetInt("star1",1);
 				staroncomp=1;
@@ -532,7 +532,7 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >15 && starttime <24)
+			if(starttime >15 && starttime <=25)
 			{
     				PlayerPrefs.SetInt("star1",2);
 				staroncomp=2;
@@ -564,14 +564,14 @@ public class gameplan : MonoBehaviour
 
 				PlayerPrefs.SetInt("star2",3);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 20)
 			{
     				PlayerPrefs.SetInt("star2",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star2",1);
 				starcomp11.SetActive(true);
@@ -602,14 +602,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 20)
 			{
     				PlayerPrefs.SetInt("star3",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star3",1);
 				starcomp11.SetActive(true);
@@ -640,14 +640,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 20)
 			{
     				PlayerPrefs.SetInt("star4",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star4",1);
 				starcomp11.SetActive(true);
@@ -678,14 +678,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 20)
 			{
     				PlayerPrefs.SetInt("star5",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star5",1);
 				starcomp11.SetActive(true);
@@ -716,14 +716,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star6",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star6",1);
 				starcomp11.SetActive(true);
@@ -754,14 +754,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
 				PlayerPrefs.SetInt("star7",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
 				PlayerPrefs.SetInt("star7",1);
 				starcomp11.SetActive(true);
@@ -791,14 +791,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star8",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star8",1);
 				starcomp11.SetActive(true);
@@ -829,14 +829,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star9",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star9",1);
 				starcomp11.SetActive(true);
@@ -866,14 +866,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star10",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star10",1);
 				starcomp11.SetActive(true);
@@ -904,14 +904,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star11",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star11",1);
 				starcomp11.SetActive(true);
@@ -942,14 +942,14 @@ public class gameplan : MonoBehaviour
 				starcomp12.SetActive(false);
 				starcomp13.SetActive(true);
 			}
-			if(starttime >10 && starttime < 19)
+			if(starttime >10 && starttime <= 30)
 			{
     				PlayerPrefs.SetInt("star12",2);
 				starcomp11.SetActive(false);
 				starcomp12.SetActive(true);
 				starcomp13.SetActive(false);
 			}
-			if(starttime >1 && starttime < 9)
+			if(starttime >1 && starttime <= 10)
 			{
     				PlayerPrefs.SetInt("star12",1);
 				starcomp11.SetActive(true);

@@ -242,11 +242,10 @@ public class JobTests
 	[Theory]
 	[InlineData(1, 20, 2, 400)]
 	[InlineData(1, 10, 1, 400)]
-	[InlineData(1, 14, 0, 400)]
-	[InlineData(2, 20, 0, 500)]
-	[InlineData(6, 25, 0, 800)]
+	[InlineData(2, 20, 2, 500)]
+	[InlineData(6, 25, 2, 800)]
 	[InlineData(7, 15, 2, 1000)]
-	[InlineData(12, 5, 1, 1000)]
+	[InlineData(12, 10, 1, 1000)]
 	[InlineData(13, 50, 0, 0)]
 	public void SlowerFinishesEarnFewerStarsByTheLevelsThresholds(int level, int secondsLeft, int stars, int coins)
 	{
