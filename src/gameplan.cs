@@ -86,6 +86,7 @@ public class gameplan : MonoBehaviour
 	public static float Brake_input;
 	public RCCCarControllerV2 boost;
 	public bool timego=false;
+	bool timeup=false;
 	/// <summary>
 	/// Static, so the value carries across scene loads.
 	/// </summary>
@@ -262,11 +263,12 @@ public class gameplan : MonoBehaviour
 		InvokeRepeating("dec",1f,1f);
 	}
 	/// <summary>
-	/// Runs after a fail. It waits two seconds, shows an ad, then reloads the same scene.
+	/// Runs after a fail. It waits four seconds, past the fail timers; levelfail freezes time, so the
+	/// ad and the reload come only once time runs again.
 	/// </summary>
 	IEnumerator wait()
 	{
-		yield return new WaitForSeconds (2);
+		yield return new WaitForSeconds (4);
 		print ("level fail wait");
 		AdsManager.showUnityAdmobHeyzapp();
 		print ("fail add");
@@ -405,8 +407,9 @@ public class gameplan : MonoBehaviour
 				}
 				// starttime only reaches exactly 0 because dec subtracts whole seconds from a
 				// whole-number start.
-				if(starttime == 0)
+				if(starttime == 0 && !timeup)
 				{
+					timeup = true;
 					Invoke("levelfail",3);
 					StartCoroutine(wait());
 				}
@@ -1183,7 +1186,7 @@ public class gameplan : MonoBehaviour
 	
 		if(com1.gameObject.tag == "out")
 		{
-		// The fail panel appears after one second. The wait coroutine reloads the scene after two
+		// The fail panel appears after one second. The wait coroutine reloads the scene after four
 		// seconds, once time is unfrozen.
 		Invoke("levelfail",1);
 		StartCoroutine(wait());

@@ -220,7 +220,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void ClockTurnsBlueThenRedAndAtZeroStopsAndReloads()
+	public void ClockTurnsBlueThenRedAndAtZeroStopsAndShowsTheFailPanel()
 	{
 		Play("load 1", "wait 1.5");
 		game.starttime = 51;
@@ -234,9 +234,10 @@ public class JobTests
 		Play("wait 1.9");
 		Assert.Equal(0, game.starttime);
 		Assert.Same(before, game);
-		Play("wait 1.2");
-		Assert.NotSame(before, game);
-		Assert.Contains("level fail wait", log.ToString());
+		Play("wait 1.7");
+		Assert.Same(before, game);
+		Assert.True(game.lvlfail.activeSelf);
+		Assert.Equal(0, Time.timeScale);
 	}
 
 	[Theory]
