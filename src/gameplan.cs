@@ -345,7 +345,7 @@ public class gameplan : MonoBehaviour
 	void Update () 
 	{
 		// The two checks cover every z value, so each frame sets brake or full gas, never both.
-		// Gas is also forced to 1 even before the countdown ends.
+		// Gas stays 0 until the countdown ends.
 		if (Input.acceleration.z < 0)////  brake check tilt forward///
 		{
 			Brake_input = 1;
@@ -357,7 +357,7 @@ public class gameplan : MonoBehaviour
 		{
 			Brake_input = 0;
 			print("Brake 0");
-			boost.gasInput = 1;
+			boost.gasInput = timego ? 1 : 0;
 			print("race 0");
 		}
 

@@ -71,9 +71,11 @@ public class JobTests
 	}
 
 	[Fact]
-	public void TiltForwardBrakesAndBackGivesFullGas()
+	public void TiltForwardBrakesAndBackGivesFullGasOnceTheCountdownEnds()
 	{
-		Play("load 1", "tilt -0.5", "wait 0.1");
+		Play("load 1", "tilt 0", "wait 0.1");
+		Assert.Equal(0, game.boost.gasInput);
+		Play("wait 5", "tilt -0.5", "wait 0.1");
 		Assert.Equal(1, gameplan.Brake_input);
 		Assert.Equal(0, game.boost.gasInput);
 		Play("tilt 0", "wait 0.1");
