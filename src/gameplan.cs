@@ -400,7 +400,7 @@ public class gameplan : MonoBehaviour
 		}
 
 
-				if (Input.GetKey(KeyCode.Escape))
+				if (Input.GetKeyDown(KeyCode.Escape))
 				{
 						showpausepanel();	
 

@@ -185,7 +185,8 @@ namespace UnityEngine
 		public static Vector3 acceleration;
 		public static KeyCode? held;
 
-		public static bool GetKey(KeyCode key)
+		// The host holds a key for one frame only, so the key went down in any frame it is held.
+		public static bool GetKeyDown(KeyCode key)
 		{
 			return held == key;
 		}
