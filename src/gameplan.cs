@@ -368,12 +368,11 @@ public class gameplan : MonoBehaviour
 	
 		// Formats as minutes:seconds with a zero added below 10 seconds. For example, 125 becomes
 		// "2:05" and 70 becomes "1:10".
-		float t=starttime; 
-		string m=((int) t / 60).ToString();
-		string s=((float) t % 60).ToString("0");
+		string m=((int) starttime / 60).ToString();
+		string s=(starttime % 60).ToString("0");
 		
 		
-		if(t % 60 < 10 )
+		if(starttime % 60 < 10 )
 		{
 			timertext.text= m+":0"+s;
 			timertext2.text= m+":0"+s;
