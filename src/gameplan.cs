@@ -995,9 +995,9 @@ public class gameplan : MonoBehaviour
 		/// and complete timers. Leaving the zone cancels the walk and complete timers before they
 		/// fire.
 		/// </summary>
-		void OnTriggerStay(Collider com2)
+		void OnTriggerStay(Collider other)
 		{
-		if(com2.gameObject.tag == "com1")
+		if(other.gameObject.tag == "com1")
 		{
 		door.SetBool("openDoor",true);
 		// speedlow is static, so other scripts can read it. It is reset to 0 on exit, fail and
@@ -1012,7 +1012,7 @@ public class gameplan : MonoBehaviour
 	/// <summary>
 	/// Fires for any collider the car leaves, not only the finish zone.
 	/// </summary>
-	void OnTriggerExit(Collider com2)
+	void OnTriggerExit(Collider other)
 	{
 		speedlow=0;
 		CancelInvoke("levelcomp");
@@ -1024,55 +1024,55 @@ public class gameplan : MonoBehaviour
 		/// Only raises the stored unlock level, never lowers it. Replaying an earlier stage cannot
 		/// relock later ones.
 		/// </summary>
-		void OnTriggerEnter(Collider com1)
+		void OnTriggerEnter(Collider other)
 		{
 		// Tag "lvl1comp" unlocks 2, and "comN" unlocks N + 1 for N from 2 to 11.
-		if(com1.gameObject.tag == "lvl1comp" &&  PlayerPrefs.GetInt("lvllock") < 2 )
+		if(other.gameObject.tag == "lvl1comp" &&  PlayerPrefs.GetInt("lvllock") < 2 )
 		{
 			PlayerPrefs.SetInt("lvllock",2);
 		
 		}
-		if(com1.gameObject.tag == "com2" && PlayerPrefs.GetInt("lvllock") < 3)
+		if(other.gameObject.tag == "com2" && PlayerPrefs.GetInt("lvllock") < 3)
 		{
 			PlayerPrefs.SetInt("lvllock",3);
 		}
-		if(com1.gameObject.tag == "com3" && PlayerPrefs.GetInt("lvllock") < 4)
+		if(other.gameObject.tag == "com3" && PlayerPrefs.GetInt("lvllock") < 4)
 		{
 			PlayerPrefs.SetInt("lvllock",4);
 		}
-		if(com1.gameObject.tag == "com4" && PlayerPrefs.GetInt("lvllock") < 5)
+		if(other.gameObject.tag == "com4" && PlayerPrefs.GetInt("lvllock") < 5)
 		{
 			PlayerPrefs.SetInt("lvllock",5);
 		}
-		if(com1.gameObject.tag == "com5" && PlayerPrefs.GetInt("lvllock") < 6)
+		if(other.gameObject.tag == "com5" && PlayerPrefs.GetInt("lvllock") < 6)
 		{
 			PlayerPrefs.SetInt("lvllock",6);
 		}
-		if(com1.gameObject.tag == "com6" && PlayerPrefs.GetInt("lvllock") < 7)
+		if(other.gameObject.tag == "com6" && PlayerPrefs.GetInt("lvllock") < 7)
 		{
 			PlayerPrefs.SetInt("lvllock",7);
 		}
-		if(com1.gameObject.tag == "com7" && PlayerPrefs.GetInt("lvllock") < 8)
+		if(other.gameObject.tag == "com7" && PlayerPrefs.GetInt("lvllock") < 8)
 		{
 			PlayerPrefs.SetInt("lvllock",8);
 		}
-		if(com1.gameObject.tag == "com8" && PlayerPrefs.GetInt("lvllock") < 9)
+		if(other.gameObject.tag == "com8" && PlayerPrefs.GetInt("lvllock") < 9)
 		{
 			PlayerPrefs.SetInt("lvllock",9);
 		}
-		if(com1.gameObject.tag == "com9" && PlayerPrefs.GetInt("lvllock") < 10)
+		if(other.gameObject.tag == "com9" && PlayerPrefs.GetInt("lvllock") < 10)
 		{
 			PlayerPrefs.SetInt("lvllock",10);
 		}
-		if(com1.gameObject.tag == "com10" && PlayerPrefs.GetInt("lvllock") < 11)
+		if(other.gameObject.tag == "com10" && PlayerPrefs.GetInt("lvllock") < 11)
 		{
 			PlayerPrefs.SetInt("lvllock",11);
 		}
-		if(com1.gameObject.tag == "com11" && PlayerPrefs.GetInt("lvllock") < 12)
+		if(other.gameObject.tag == "com11" && PlayerPrefs.GetInt("lvllock") < 12)
 		{
 			PlayerPrefs.SetInt("lvllock",12);
 		}
-		if(com1.gameObject.tag == "s1" )
+		if(other.gameObject.tag == "s1" )
 		{
 			rpbs.SetActive(true);
 			print ("Hit cam");
@@ -1080,25 +1080,25 @@ public class gameplan : MonoBehaviour
 		}
 		if(PlayerPrefs.GetInt("level") >= 1 &&  PlayerPrefs.GetInt("level")<= 6)
 		{
-			if(com1.gameObject.tag == "target1" )
+			if(other.gameObject.tag == "target1" )
 			{
 				Destroy(target1);
 
 			}
-			if(com1.gameObject.tag == "target2" )
+			if(other.gameObject.tag == "target2" )
 			{
 				Destroy(target2);
 
 			}
-			if(com1.gameObject.tag == "target3" )
+			if(other.gameObject.tag == "target3" )
 			{
 				Destroy(target3);
 			}
-			if(com1.gameObject.tag == "target4" )
+			if(other.gameObject.tag == "target4" )
 			{
 				Destroy(target4);
 			}
-			if(com1.gameObject.tag == "target5" )
+			if(other.gameObject.tag == "target5" )
 			{
 				Destroy(target5);
 			}
@@ -1106,25 +1106,25 @@ public class gameplan : MonoBehaviour
 
 		if(PlayerPrefs.GetInt("level") >  12 && PlayerPrefs.GetInt("level")<= 18)
 		{
-			if(com1.gameObject.tag == "target1" )
+			if(other.gameObject.tag == "target1" )
 			{
 				Destroy(target1);
 				
 			}
-			if(com1.gameObject.tag == "target2" )
+			if(other.gameObject.tag == "target2" )
 			{
 				Destroy(target2);
 
 			}
-			if(com1.gameObject.tag == "target3" )
+			if(other.gameObject.tag == "target3" )
 			{
 				Destroy(target3);
 			}
-			if(com1.gameObject.tag == "target4" )
+			if(other.gameObject.tag == "target4" )
 			{
 				Destroy(target4);
 			}
-			if(com1.gameObject.tag == "target5" )
+			if(other.gameObject.tag == "target5" )
 			{
 				Destroy(target5);
 			}
@@ -1134,31 +1134,31 @@ public class gameplan : MonoBehaviour
 		// the same tags can be used with the markers in reverse order.
 		if(PlayerPrefs.GetInt("level") >  6 &&  PlayerPrefs.GetInt("level")<= 12)
 		{
-			if(com1.gameObject.tag == "target1" )
+			if(other.gameObject.tag == "target1" )
 			{
 				Destroy(target5);
 				
 			}
-			if(com1.gameObject.tag == "target2" )
+			if(other.gameObject.tag == "target2" )
 			{
 				Destroy(target4);
 				
 			}
-			if(com1.gameObject.tag == "target3" )
+			if(other.gameObject.tag == "target3" )
 			{
 				Destroy(target3);
 			}
-			if(com1.gameObject.tag == "target4" )
+			if(other.gameObject.tag == "target4" )
 			{
 				Destroy(target2);
 			}
-			if(com1.gameObject.tag == "target5" )
+			if(other.gameObject.tag == "target5" )
 			{
 				Destroy(target1);
 			}
 		}
 
-		if(com1.gameObject.tag == "rain")
+		if(other.gameObject.tag == "rain")
 		{
 			// Each "rain" trigger adds another repeating call. Entering twice dims the light twice
 			// as fast.
@@ -1166,7 +1166,7 @@ public class gameplan : MonoBehaviour
 
 		}
 		
-		if(com1.gameObject.tag == "storm")
+		if(other.gameObject.tag == "storm")
 		{
 		// shortstorm repeats every 0.3 s from one second on, and shortstorm2 fires once at 1.5 s.
 		InvokeRepeating("shortstorm",1f,0.3f);
@@ -1175,7 +1175,7 @@ public class gameplan : MonoBehaviour
 
 		}
 	
-		if(com1.gameObject.tag == "storm")
+		if(other.gameObject.tag == "storm")
 		{
 		InvokeRepeating("shortstorm",1f,0.3f);
 
@@ -1183,20 +1183,20 @@ public class gameplan : MonoBehaviour
 		
 		}
 	
-		if(com1.gameObject.tag == "out")
+		if(other.gameObject.tag == "out")
 		{
 		// The fail panel appears after one second. The wait coroutine reloads the scene after four
 		// seconds, once time is unfrozen.
 		Invoke("levelfail",1);
 		StartCoroutine(wait());
 		}
-		if(com1.gameObject.tag == "coin")
+		if(other.gameObject.tag == "coin")
 		{
 			coinsound.Play();
 			// Each coin adds 10. The total is only paid out on completing level 1.
 			addcoins+=10;
 			print(addcoins);
-			Destroy(com1.gameObject);
+			Destroy(other.gameObject);
 		}
 
 	}
