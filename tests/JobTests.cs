@@ -204,7 +204,7 @@ public class JobTests
 		Assert.False(game.rain.activeSelf);
 		Play("wait 0.5");
 		Assert.True(game.rain.activeSelf);
-		Assert.Equal(1 - 3 * 0.5f * 0.02f, game.lite.intensity, 4);
+		Assert.Equal(1 - 3 * 0.5f * Engine.frameTime, game.lite.intensity, 4);
 		Play("enter storm", "wait 1.1");
 		Assert.True(game.storm.activeSelf);
 		Assert.False(game.storm2.activeSelf);
